@@ -1,0 +1,11 @@
+using Xamarin.Forms;
+
+namespace Talviren.CustomRenderer
+{
+    public class CydavikWebView : WebView
+    {
+        public CydavikWebView()
+        {
+        }
+    }
+}

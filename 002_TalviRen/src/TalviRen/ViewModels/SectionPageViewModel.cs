@@ -1,0 +1,79 @@
+using CoreLib;
+using System;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Collections.ObjectModel;
+
+using Xamarin.Forms;
+
+namespace Talviren.ViewModels
+{
+    public class SectionPageViewModel : BaseViewModel
+    {
+        public SectionPageViewModel()
+        {
+            string rawer = Shell.Current.CurrentState.Location.OriginalString;
+            string route = rawer.Substring(rawer.LastIndexOf("/") + 1);
+
+            Site = CydavikService.GetSite("Talviren");
+
+            Section = Site?.Sections.FirstOrDefault(n => n.Route == route).Id.ToString();
+            Title = Site?.Sections.FirstOrDefault(n => n.Route == route).Name;
+            
+            Articles = new ObservableCollection<Article>();
+            LoadCommand = new Command(async () => await ExecuteLoadCommand());
+            LoadMoreCommand = new Command(async () => await ExecuteLoadCommand(true));
+            ScrollToTop = new Command(() => { });
+        }
+
+        public Command ScrollToTop { get; set; }
+
+        public Command LoadCommand { get; set; }
+        public Command LoadMoreCommand { get; set; }
+
+        public string Section { get; set; }
+        public SystemObjectType SystemObjectType { get; set; }
+        public int PageIndex { get; set; } = 1;
+        public int PageSize { get; set; } = 15;
+
+        ObservableCollection<Article> articles;
+        public ObservableCollection<Article> Articles
+        {
+            get => articles;
+            set
+            {
+                articles = value;
+                OnPropertyChanged(nameof(Articles));
+            }
+        }
+
+        private async Task ExecuteLoadCommand(bool loadmore = false)
+        {
+            if (IsBusy || IsPullToRefreshBusy)
+                return;
+
+            IsPullToRefreshBusy = true;
+            IsBusy = true;
+
+            try
+            {
+                if (!loadmore)
+                    Articles.Clear();
+
+                var articles = await FeedService.GetFeed(Site, Section, PageIndex, PageSize);
+                foreach (var article in articles.ToList())
+                    Articles.Add(article);
+            }
+            catch (Exception)
+            {
+                var page = new ContentPage();
+                await page.DisplayAlert("Error", "Unable to load...", "OK");
+            }
+            finally
+            {
+                IsPullToRefreshBusy = false;
+                IsBusy = false;
+            }
+        }
+    }
+}
