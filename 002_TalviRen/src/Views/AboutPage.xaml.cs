@@ -1,4 +1,4 @@
-using CoreLib.ViewModels;
+using Talviren.ViewModels;
 using System;
 using System.ComponentModel;
 using Xamarin.Forms;

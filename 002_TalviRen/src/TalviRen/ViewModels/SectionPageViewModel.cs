@@ -1,6 +1,7 @@
 using CoreLib;
 using System;
 using System.Linq;
+using System.Net;
 using System.Threading.Tasks;
 using System.Collections.ObjectModel;
 
@@ -24,9 +25,15 @@ namespace Talviren.ViewModels
             LoadCommand = new Command(async () => await ExecuteLoadCommand());
             LoadMoreCommand = new Command(async () => await ExecuteLoadCommand(true));
             ScrollToTop = new Command(() => { });
+            TapCommand = new Command(async (item) =>
+            {
+                var article = (Article)item;
+                await Shell.Current.GoToAsync($"webviewpage?url={WebUtility.UrlEncode(article.Url)}&webtitle={WebUtility.UrlEncode(article.Title)}&vip={article.IsVip}");
+            });
         }
 
         public Command ScrollToTop { get; set; }
+        public Command TapCommand { get; set; }
 
         public Command LoadCommand { get; set; }
         public Command LoadMoreCommand { get; set; }
@@ -59,6 +66,7 @@ namespace Talviren.ViewModels
             {
                 if (!loadmore)
                     Articles.Clear();
+                PageIndex = loadmore ? PageIndex + 1 : 1;
 
                 var articles = await FeedService.GetFeed(Site, Section, PageIndex, PageSize);
                 foreach (var article in articles.ToList())

@@ -1,4 +1,4 @@
-using CoreLib.ViewModels;
+using Talviren.ViewModels;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -23,7 +23,7 @@ namespace Talviren.Views
                 ! ViewModel.CanLoadMore ||
                 ViewModel.Articles.Count > 0 ||
                 ViewModel.IsBusy ||
-                ViewModel.IsRefreshing)
+                ViewModel.IsPullToRefreshBusy)
             {
                 return;
             }

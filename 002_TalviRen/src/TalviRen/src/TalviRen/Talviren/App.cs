@@ -17,7 +17,7 @@ namespace Talviren
         {
             InitializeComponent();
 
-            DependencyService.Register<WpFeedService>();
+            DependencyService.Register<FeedService>();
             DependencyService.Register<CydavikService>();
 
             var site = CydavikService.GetSite("talviren");

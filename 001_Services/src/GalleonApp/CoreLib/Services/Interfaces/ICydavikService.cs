@@ -1,0 +1,7 @@
+namespace CoreLib.Services.Interfaces
+{
+    public interface ICydavikService<T>
+    {
+        T GetSite (string name);
+    }
+}
