@@ -33,20 +33,12 @@ namespace Xamarin.Forms
             set => SetValue(nameof(BindingContext), value);
         }
 
-        public ResourceDictionary Resources
-        {
-            get => GetValue(nameof(Resources)) as ResourceDictionary;
-            set => SetValue(nameof(Resources), value);
-        }
+        public ResourceDictionary Resources => GetValue(nameof(Resources)) as ResourceDictionary;
     }
 
     public class Page : Element
     {
-        public string Title
-        {
-            get => GetValue(nameof(Title))?.ToString();
-            set => SetValue(nameof(Title), value);
-        }
+        public string Title => GetValue(nameof(Title))?.ToString();
 
         public Task DisplayAlert(string title, string message, string cancel)
         {
