@@ -2,7 +2,6 @@
 // on a plain element tree that the XAML loader builds. What a phone would show outside the page
 // (an alert, an opened link) is one line on standard output.
 using System;
-using System.Collections;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
