@@ -39,8 +39,11 @@ namespace Xamarin.Forms
     {
         public string Title => GetValue(nameof(Title))?.ToString();
 
+        /// <summary>Shown only for a page on screen; any other page's alert never shows and never completes.</summary>
         public Task DisplayAlert(string title, string message, string cancel)
         {
+            if (this != Application.Current?.MainPage && this != Shell.Current?.CurrentPage)
+                return new TaskCompletionSource<bool>().Task;
             Console.WriteLine($"ALERT {title}: {message} [{cancel}]");
             return Task.CompletedTask;
         }
@@ -193,7 +196,8 @@ namespace Xamarin.Forms
         public static void OpenUri(Uri uri) => Console.WriteLine("OPEN " + uri);
     }
 
-    /// <summary>The main thread: runs an action, then every continuation it posts, until no async-void operation is left.</summary>
+    /// <summary>The main thread: runs an action, then every continuation it posts, until no async-void operation is left
+    /// or none has posted for ten seconds.</summary>
     public class MainLoop : SynchronizationContext
     {
         readonly BlockingCollection<Action> queue = new BlockingCollection<Action>();
@@ -211,8 +215,8 @@ namespace Xamarin.Forms
         {
             SetSynchronizationContext(this);
             action();
-            while (operations > 0 || queue.Count > 0)
-                queue.Take()();
+            while ((operations > 0 || queue.Count > 0) && queue.TryTake(out var next, TimeSpan.FromSeconds(10)))
+                next();
         }
     }
 }

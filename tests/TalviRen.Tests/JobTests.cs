@@ -58,11 +58,12 @@ namespace TalviRen.Tests
             var url = site.Url;
             site.Url = "http://localhost:9";
             try {
-                Assert.Contains("ALERT Error: Unable to load... [OK]", Do("refresh"));
+                Assert.Contains("ALERT Error: Unable to load... [OK]", Do("scroll"));
             }
             finally {
                 site.Url = url;
             }
+            Assert.Contains("16. Farm prices news", Do("scroll"));
         }
 
         [Fact]

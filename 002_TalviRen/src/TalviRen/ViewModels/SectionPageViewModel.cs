@@ -66,15 +66,16 @@ namespace Talviren.ViewModels
             {
                 if (!loadmore)
                     Articles.Clear();
-                PageIndex = loadmore ? PageIndex + 1 : 1;
+                var pageIndex = loadmore ? PageIndex + 1 : 1;
 
-                var articles = await FeedService.GetFeed(Site, Section, PageIndex, PageSize);
+                var articles = await FeedService.GetFeed(Site, Section, pageIndex, PageSize);
                 foreach (var article in articles.ToList())
                     Articles.Add(article);
+                PageIndex = pageIndex;
             }
             catch (Exception)
             {
-                var page = new ContentPage();
+                var page = Shell.Current;
                 await page.DisplayAlert("Error", "Unable to load...", "OK");
             }
             finally
