@@ -22,7 +22,7 @@ namespace CoreLib.Services
         public async Task<List<Article>> GetFeed (Site site, string section, int pageIndex = 1, int pageSize = 15) {
             try {
                 string urlParameters = @"/api/" + section + @"/" + $@"?PageSize={pageSize}&PageIndex={pageIndex}&token=YOUR_API_TOKEN";
-                string url = $@"{site.Url.ToString()}" + urlParameters;
+                string url = site.Url + urlParameters;
                 HttpResponseMessage response = await httpClient.GetAsync(url);
                 if (response.IsSuccessStatusCode) {
                     string data = await response.Content.ReadAsStringAsync ();

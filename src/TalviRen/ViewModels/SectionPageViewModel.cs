@@ -13,12 +13,12 @@ namespace Talviren.ViewModels
     {
         public SectionPageViewModel()
         {
-            string rawer = Shell.Current.CurrentState.Location.OriginalString;
-            string route = rawer.Substring(rawer.LastIndexOf("/") + 1);
+            string location = Shell.Current.CurrentState.Location.OriginalString;
+            string route = location.Substring(location.LastIndexOf("/") + 1);
 
             Site = CydavikService.GetSite("Talviren");
 
-            Section = Site?.Sections.FirstOrDefault(n => n.Route == route).Id.ToString();
+            Section = Site?.Sections.FirstOrDefault(n => n.Route == route).Id;
             Title = Site?.Sections.FirstOrDefault(n => n.Route == route).Name;
             
             Articles = new ObservableCollection<Article>();
@@ -69,14 +69,13 @@ namespace Talviren.ViewModels
                 var pageIndex = loadmore ? PageIndex + 1 : 1;
 
                 var articles = await FeedService.GetFeed(Site, Section, pageIndex, PageSize);
-                foreach (var article in articles.ToList())
+                foreach (var article in articles)
                     Articles.Add(article);
                 PageIndex = pageIndex;
             }
             catch (Exception)
             {
-                var page = Shell.Current;
-                await page.DisplayAlert("Error", "Unable to load...", "OK");
+                await Shell.Current.DisplayAlert("Error", "Unable to load...", "OK");
             }
             finally
             {
