@@ -7,13 +7,13 @@ using Xunit;
 
 namespace TalviRen.Tests
 {
-    /// <summary>The app's jobs, driven as the phone stand-in drives them: each test starts the app anew.</summary>
-    public class JobTests
+    /// <summary>The app, driven as the phone stand-in drives it: each test starts the app anew.</summary>
+    public class AppTests
     {
         readonly StringWriter output = new StringWriter();
         readonly Phone phone = new Phone();
 
-        public JobTests()
+        public AppTests()
         {
             SiteApi.Server.Start();
             Console.SetOut(output);
